@@ -203,7 +203,7 @@ public static class Program {
 		Console.WriteLine("SpawnedObject: " + GameObject.FindGameObjectsWithTag(IdentifierTags.SpawnedObject).Length);
 	}
 
-	private static T Find<T>() {
+	public static T Find<T>() {
 		return Engine.Scene.Select(o => o.GetComponent<T>()).FirstOrDefault(component => component != null);
 	}
 }
