@@ -20,46 +20,45 @@ public static class Scenes {
 			toggle.AddComponent<Toggle>();
 			toggle.AddComponent<MusicToggle>();
 		}
-		else if (name.EndsWith("End")) {
-			ScoreUIManager ui = New(scene, "ScoreUI").AddComponent<ScoreUIManager>();
-			ui.totalFruitSlicedScoreUI = Label(scene, "FruitScore");
-			ui.timeScoreUI = Label(scene, "TimeScore");
-			ui.TotalScoreUI = Label(scene, "TotalScore");
-			ui.numPearsUI = Label(scene, "Pears");
-			ui.numOrangeUI = Label(scene, "Oranges");
-			ui.numAppleUI = Label(scene, "Apples");
-		}
 		else {
-			GameObject scoreObject = New(scene, "ScoreManager");
-			scoreObject.AddComponent<AudioSource>();
-			ScoreManager scoreManager = scoreObject.AddComponent<ScoreManager>();
-			scoreManager.LostALife = new AudioClip { name = "LostALife" };
-			scoreManager.GainedALife = new AudioClip { name = "GainedALife" };
-			scoreManager.TimeTrialChilliSound = new AudioClip { name = "TimeTrialChilliSound" };
+			if (!name.EndsWith("End")) {
+				GameObject scoreObject = New(scene, "ScoreManager");
+				scoreObject.AddComponent<AudioSource>();
+				ScoreManager scoreManager = scoreObject.AddComponent<ScoreManager>();
+				scoreManager.LostALife = new AudioClip { name = "LostALife" };
+				scoreManager.GainedALife = new AudioClip { name = "GainedALife" };
+				scoreManager.TimeTrialChilliSound = new AudioClip { name = "TimeTrialChilliSound" };
 
-			GameObject pointer = New(scene, "Pointer", IdentifierTags.Player);
-			pointer.AddComponent<InputManager>();
-			pointer.AddComponent<Collider2D>();
-			New(scene, "SpawnedObjects", "SpawnedObjectHolder");
+				GameObject pointer = New(scene, "Pointer", IdentifierTags.Player);
+				pointer.AddComponent<InputManager>();
+				pointer.AddComponent<Collider2D>();
+				New(scene, "SpawnedObjects", "SpawnedObjectHolder");
 
-			GameObject spawnerObject = New(scene, "FruitSpawner");
-			FruitSpawner spawner = spawnerObject.AddComponent<FruitSpawner>();
-			new GameObject("LeftSpawner").transform.parent = spawnerObject.transform;
-			new GameObject("RightSpawner").transform.parent = spawnerObject.transform;
-			spawnerObject.transform.Find("LeftSpawner").position = new Vector3(-8, -6, 0);
-			spawnerObject.transform.Find("RightSpawner").position = new Vector3(8, -6, 0);
-			spawner.SpawnableFruit = new[] { Thrown(ObjectType.Pear), Thrown(ObjectType.Orange), Thrown(ObjectType.Apple) };
-			spawner.SpawnableTraps = new[] { Thrown(ObjectType.Chilli) };
+				GameObject spawnerObject = New(scene, "FruitSpawner");
+				FruitSpawner spawner = spawnerObject.AddComponent<FruitSpawner>();
+				new GameObject("LeftSpawner").transform.parent = spawnerObject.transform;
+				new GameObject("RightSpawner").transform.parent = spawnerObject.transform;
+				spawnerObject.transform.Find("LeftSpawner").position = new Vector3(-8, -6, 0);
+				spawnerObject.transform.Find("RightSpawner").position = new Vector3(8, -6, 0);
+				spawner.SpawnableFruit = new[] { Thrown(ObjectType.Pear), Thrown(ObjectType.Orange), Thrown(ObjectType.Apple) };
+				spawner.SpawnableTraps = new[] { Thrown(ObjectType.Chilli) };
 
-			GameObject remover = New(scene, "BelowPlayArea");
-			remover.AddComponent<BelowPlayAreaRemover>();
-			remover.AddComponent<Collider2D>();
+				GameObject remover = New(scene, "BelowPlayArea");
+				remover.AddComponent<BelowPlayAreaRemover>();
+				remover.AddComponent<Collider2D>();
+			}
 
 			ScoreUIManager ui = New(scene, "ScoreUI").AddComponent<ScoreUIManager>();
 			ui.totalFruitSlicedScoreUI = Label(scene, "FruitScore");
 			ui.timeScoreUI = Label(scene, "TimeScore");
 			if (name == "ClassicMode") {
 				ui.LifeImages = new[] { 1, 2, 3 }.Select(life => New(scene, "Life" + life).AddComponent<Image>()).ToArray();
+			}
+			else if (name.EndsWith("End")) {
+				ui.TotalScoreUI = Label(scene, "TotalScore");
+				ui.numPearsUI = Label(scene, "Pears");
+				ui.numOrangeUI = Label(scene, "Oranges");
+				ui.numAppleUI = Label(scene, "Apples");
 			}
 		}
 
@@ -193,10 +192,10 @@ public static class Program {
 
 	private static void Show() {
 		Console.WriteLine("Scene: " + Engine.SceneName);
-		foreach (Text text in Engine.Scene.Select(o => o.GetComponent<Text>()).Where(text => text != null)) {
+		foreach (Text text in All<Text>()) {
 			Console.WriteLine(text.gameObject.name + ": " + text.text);
 		}
-		foreach (Image image in Engine.Scene.Select(o => o.GetComponent<Image>()).Where(image => image != null)) {
+		foreach (Image image in All<Image>()) {
 			Console.WriteLine(image.gameObject.name + (image.enabled ? ": on" : ": off"));
 		}
 		Console.WriteLine("Volume: " + AudioListener.volume);
@@ -204,6 +203,13 @@ public static class Program {
 	}
 
 	public static T Find<T>() {
-		return Engine.Scene.Select(o => o.GetComponent<T>()).FirstOrDefault(component => component != null);
+		return All<T>().FirstOrDefault();
+	}
+
+	/// <summary>
+	/// The scene's components of a type.
+	/// </summary>
+	public static IEnumerable<T> All<T>() {
+		return Engine.Scene.Select(o => o.GetComponent<T>()).Where(component => component != null);
 	}
 }

@@ -41,7 +41,7 @@ public class GameTests {
 			Assert.InRange((ScoreManager.ShouldEndAt - DateTime.Now).TotalSeconds, 59, 60);
 		}
 		Assert.False(ScoreManager.Ended);
-		Assert.Single(Engine.Scene, o => o.GetComponent<ScoreManager>() != null);
+		Assert.Single(Program.All<ScoreManager>());
 	}
 
 	[Fact]
@@ -214,7 +214,7 @@ public class GameTests {
 
 		Program.Click("LoadArcadeMode");
 		Program.Click("LoadMainMenu");
-		Assert.Same(music, Engine.Scene.Single(o => o.GetComponent<MusicManager>() != null).GetComponent<MusicManager>());
+		Assert.Same(music, Program.All<MusicManager>().Single());
 		Program.Click("Music");
 		Assert.Equal(0, AudioListener.volume);
 	}
@@ -258,6 +258,6 @@ public class GameTests {
 	}
 
 	private static string[] Texts() {
-		return Engine.Scene.Select(o => o.GetComponent<Text>()).Where(text => text != null).Select(text => text.text).ToArray();
+		return Program.All<Text>().Select(text => text.text).ToArray();
 	}
 }
