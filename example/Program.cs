@@ -42,6 +42,7 @@ public static class Scenes {
 				spawnerObject.transform.Find("RightSpawner").position = new Vector3(8, -6, 0);
 				spawner.SpawnableFruit = new[] { Thrown(ObjectType.Pear), Thrown(ObjectType.Orange), Thrown(ObjectType.Apple) };
 				spawner.SpawnableTraps = new[] { Thrown(ObjectType.Chilli) };
+				spawner.SpawnTraps = true;
 
 				GameObject remover = New(scene, "BelowPlayArea");
 				remover.AddComponent<BelowPlayAreaRemover>();

@@ -43,9 +43,9 @@ public class FruitSpawner : MonoBehaviour {
 			// 60 fps gives about six attempts a second.
 			if (Random.value <= SpawnChance) {
 				GameObject toSpawn;
-				// A trap replaces the fruit with probability TrapSpawnChance; only the first trap
-				// prefab is ever used.
-				if (Random.value <= TrapSpawnChance) {
+				// With SpawnTraps on and a trap prefab assigned, a trap replaces the fruit with
+				// probability TrapSpawnChance; only the first trap prefab is ever used.
+				if (SpawnTraps && SpawnableTraps.Length > 0 && Random.value <= TrapSpawnChance) {
 					toSpawn = SpawnableTraps[0];
 				}
 				else {

@@ -71,6 +71,15 @@ public class GameTests {
 
 		spawner.MaxFruitAtOnce = 41;
 		Assert.Equal(ObjectType.Chilli, Throw(1).GetComponent<SpawnedObject>().ObjectType);
+
+		// Traps stay out with the switch off or with no trap prefab.
+		spawner.MaxFruitAtOnce = 43;
+		spawner.SpawnTraps = false;
+		Assert.NotEqual(ObjectType.Chilli, Throw(1).GetComponent<SpawnedObject>().ObjectType);
+		spawner.SpawnTraps = true;
+		spawner.SpawnableTraps = new GameObject[0];
+		Assert.NotEqual(ObjectType.Chilli, Throw(1).GetComponent<SpawnedObject>().ObjectType);
+		Assert.Equal(43, GameObject.FindGameObjectsWithTag(IdentifierTags.SpawnedObject).Length);
 	}
 
 	[Fact]
