@@ -38,7 +38,7 @@ public class FruitSpawner : MonoBehaviour {
 	void Update () {
 		// Counts tagged objects every frame, so spawning waits until fewer than MaxFruitAtOnce are
 		// on screen.
-		if (GameObject.FindGameObjectsWithTag("SpawnedObject").Length < MaxFruitAtOnce) {
+		if (GameObject.FindGameObjectsWithTag(IdentifierTags.SpawnedObject).Length < MaxFruitAtOnce) {
 			// Spawning is rolled each frame, so the real spawn rate depends on frame rate: 0.1 at
 			// 60 fps gives about six attempts a second.
 			if (Random.value <= SpawnChance) {
