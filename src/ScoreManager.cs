@@ -57,20 +57,17 @@ public class ScoreManager : MonoBehaviour {
 				//grant point for time elapsed
 				if (LivesRemaining > 0) { // stop incrementing score once game is over
 					TimeSpan timeElapsed = DateTime.Now - StartedAt;
-					double totalTimeElapsed = timeElapsed.TotalSeconds;
 
 					// Classic and Arcade score 12.5 points per second alive, rounded: 10 seconds
 					// gives 125.
-					double timeElapsedCents = Math.Round(totalTimeElapsed * ScorePerSecond);
-					TimeScore = timeElapsedCents;
+					TimeScore = Math.Round(timeElapsed.TotalSeconds * ScorePerSecond);
 				}
 			}
 			else if (GameMode == GameMode.TimeTrial) {
 				// Negative while time remains; 20 seconds before the deadline this gives -20,
 				// shown as 20.
 				TimeSpan timeElapsed = DateTime.Now - ShouldEndAt;
-				double timeElapsedInSeconds = timeElapsed.TotalSeconds;
-				double timeElapsedSeconds = Math.Round(timeElapsedInSeconds);
+				double timeElapsedSeconds = Math.Round(timeElapsed.TotalSeconds);
 
 				// Rounding ends the trial up to half a second before ShouldEndAt.
 				if (timeElapsedSeconds >= 0) {
@@ -175,8 +172,8 @@ public class ScoreManager : MonoBehaviour {
 
 		// Grants a life whenever FruitSlicedScore is an exact multiple of 150, checked after each
 		// fruit increment.
-		double newlifeMultiple = (double)FruitSlicedScore/150;
-		double newLifeMultipleMod = newlifeMultiple%1;
+		double newLifeMultiple = (double)FruitSlicedScore/150;
+		double newLifeMultipleMod = newLifeMultiple%1;
 		if (newLifeMultipleMod == 0) {
 			AddLife();
 		}
